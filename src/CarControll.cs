@@ -288,6 +288,7 @@ public class CarControll : MonoBehaviour {
 					{
 						gMain.bTolat = false;
 					}
+					bMotorfekEnabled = true;
 					if (FrontWheelDrive)
 					{
 						FrontLeftWheel.brakeTorque = brakeTorque;
@@ -295,7 +296,6 @@ public class CarControll : MonoBehaviour {
 					}
 					else
 					{
-						bMotorfekEnabled = true;
 						BackLeftWheel.brakeTorque = brakeTorque;
 						BackRightWheel.brakeTorque = brakeTorque;
 					}
@@ -526,7 +526,7 @@ public class CarControll : MonoBehaviour {
 	public void ShiftGears() 
 	{
 		// This picks the lowest-index gear whose wheel rpm × ratio stays under MaxEngineRPM, and
-		// keeps the current gear if none does. TorqueDir is not applied here.
+		// keeps the current gear if none does. TorqueDir is applied as in EngineRPM.
 		if ( EngineRPM >= MaxEngineRPM ) 
 		{
 			int AppropriateGear = CurrentGear;
@@ -534,7 +534,7 @@ public class CarControll : MonoBehaviour {
 			{
 				if (FrontWheelDrive)
 				{
-					if ( (FrontLeftWheel.rpm + FrontRightWheel.rpm)/2.0f * GearRatio[i] < MaxEngineRPM ) 
+					if ( TorqueDir*((FrontLeftWheel.rpm + FrontRightWheel.rpm)/2.0f) * GearRatio[i] < MaxEngineRPM ) 
 					{
 						AppropriateGear = i;
 						break;
@@ -542,7 +542,7 @@ public class CarControll : MonoBehaviour {
 				}
 				else
 				{
-					if ( (BackLeftWheel.rpm + BackRightWheel.rpm)/2.0f * GearRatio[i] < MaxEngineRPM ) 
+					if ( TorqueDir*((BackLeftWheel.rpm + BackRightWheel.rpm)/2.0f) * GearRatio[i] < MaxEngineRPM ) 
 					{
 						AppropriateGear = i;
 						break;
@@ -565,7 +565,7 @@ public class CarControll : MonoBehaviour {
 			{
 				if (FrontWheelDrive)
 				{
-					if ( (FrontLeftWheel.rpm + FrontRightWheel.rpm)/2.0f * GearRatio[j] > MinEngineRPM ) 
+					if ( TorqueDir*((FrontLeftWheel.rpm + FrontRightWheel.rpm)/2.0f) * GearRatio[j] > MinEngineRPM ) 
 					{
 						AppropriateGear = j;
 						break;
@@ -573,7 +573,7 @@ public class CarControll : MonoBehaviour {
 				}
 				else
 				{
-					if ( (BackLeftWheel.rpm + BackRightWheel.rpm)/2.0f * GearRatio[j] > MinEngineRPM ) 
+					if ( TorqueDir*((BackLeftWheel.rpm + BackRightWheel.rpm)/2.0f) * GearRatio[j] > MinEngineRPM ) 
 					{
 						AppropriateGear = j;
 						break;

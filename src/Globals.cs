@@ -697,8 +697,8 @@ public class Globals  :MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Threshold order is reversed, so z gives 3 stars and x gives 1. For level 2 of league 1 the
-	/// index is 10*0+1 = 1; with z=40, y=60, x=90, a time of 50 gives 2 stars and 100 gives 0.
+	/// x is the three-star limit, y the two-star and z the one-star. For level 2 of league 1 the
+	/// index is 10*0+1 = 1; with x=40, y=60, z=90, a time of 50 gives 2 stars and 100 gives 0.
 	/// </summary>
 	public int GetSpeedStar(int elTime)
 	{
@@ -710,7 +710,7 @@ public class Globals  :MonoBehaviour
 		int oneStar = (int)gameLeagueSpeed[nLevelNum].z;
 		
 		Debug.Log(CurrentLiga.ToString()+";"+ CurreltLevel.ToString()+";"+nLevelNum.ToString()+";"+elTime.ToString()+";"+threeStar.ToString() + ";"+twoStar.ToString()+";"+oneStar.ToString());
-		if(elTime<=oneStar)
+		if(elTime<=threeStar)
 		{
 			return 3;
 		}
@@ -718,7 +718,7 @@ public class Globals  :MonoBehaviour
 		{
 			return 2;
 		}
-		if(elTime<=threeStar)
+		if(elTime<=oneStar)
 		{
 			return 1;
 		}		
@@ -828,7 +828,7 @@ public class Globals  :MonoBehaviour
 		UpdateFlags();
 		if(bgEffect)
 		{
-		bgEffect.volume  = this.SoundFxValue;
+		bgEffect.volume  = this.SoundFxValue/100;
 		}
 		
 		// Every 10 gate collisions request an interstitial, subject to the same cooldown as other

@@ -104,7 +104,7 @@ public class carCollisonHelper : MonoBehaviour {
 			} 
 			
 			// A solid gate hit also adds to gate_collisonNum.
-			if(theCollision.gameObject.name == "gate") {
+			else if(theCollision.gameObject.name == "gate") {
 				GameObject sGlobal = GameObject.Find("Global");
 				if(sGlobal) {
 					Globals sGlobalScript = sGlobal.GetComponent<Globals>();
