@@ -328,7 +328,7 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		static string dataPath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "truck-parking");
+		static string dataPath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "truck-parking");
 		public static int targetFrameRate;
 		public static string persistentDataPath
 		{
