@@ -188,9 +188,9 @@ public class CarControll : MonoBehaviour {
 		}
 		else
 		{
-			// This recomputes the factor every frame while tilt steering is on. A width of 0.2
-			// gives (1/60)/0.8, about 0.021.
-			LowPassFilterFactor = AccelerometerUpdateInterval / (1.0f - (float)gMain.LowPassKernelWidthInSeconds);
+			// This recomputes the factor every frame while tilt steering is on, as in Start. A
+			// width of 0.2 gives (1/60)/0.2, about 0.083.
+			LowPassFilterFactor = AccelerometerUpdateInterval / (float)gMain.LowPassKernelWidthInSeconds;
 			Vector3 accel = LowPassFilterAccelerometer();
 	        
 			steerButtons = (gMain.dDeviceOrientetion * accel.x);
@@ -206,6 +206,7 @@ public class CarControll : MonoBehaviour {
 			
 			if (EngineRPM<0.0f && speedButtons>0.0f)
 			{
+				bMotorfekEnabled = true;
 				if (FrontWheelDrive)
 				{
 					FrontLeftWheel.brakeTorque = Motorfek;
@@ -219,6 +220,7 @@ public class CarControll : MonoBehaviour {
 			}
 			else if (EngineRPM>0.0f && speedButtons<0.0f)	
 			{
+				bMotorfekEnabled = true;
 				if (FrontWheelDrive)
 				{
 					FrontLeftWheel.brakeTorque = Motorfek;
@@ -234,8 +236,8 @@ public class CarControll : MonoBehaviour {
 			}
 			else if (speedButtons==0.0f)
 			{
-				// This flag makes Update skip writing motor torque and clearing brakes this frame,
-				// so the engine braking stays applied.
+				// This flag makes Update release the motor torque and skip clearing brakes this
+				// frame, so the engine braking stays applied.
 				bMotorfekEnabled = true;
 				
 				if (FrontWheelDrive)
@@ -517,10 +519,18 @@ public class CarControll : MonoBehaviour {
 			
 
 		}
+		else
+		{
+			// While the brakes hold, no drive torque stays on the wheels.
+			FrontLeftWheel.motorTorque 	= 0.0f;
+			FrontRightWheel.motorTorque 	= 0.0f;
+			BackLeftWheel.motorTorque 	= 0.0f;
+			BackRightWheel.motorTorque 	= 0.0f;
+		}
 		
-		// Steering input of ±1 turns the front wheels ±25 degrees.
-		FrontLeftWheel.steerAngle = 25.0f * steerButtons;
-		FrontRightWheel.steerAngle = 25.0f * steerButtons;
+		// Steering input of ±1 turns the front wheels ±FrontWheelsMaxSteerAngle degrees.
+		FrontLeftWheel.steerAngle = FrontWheelsMaxSteerAngle * steerButtons;
+		FrontRightWheel.steerAngle = FrontWheelsMaxSteerAngle * steerButtons;
 	}
 
 	public void ShiftGears() 

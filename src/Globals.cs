@@ -446,7 +446,7 @@ public class Globals  :MonoBehaviour
 		currloadingLiga = liga;
 		bAssetsBeginLoading = true;
 		yield return StartCoroutine(AssetBundleManager.downloadAssetBundle(this.url,5,alsoFelirat));
-		bundle = AssetBundleManager.getAssetBundle(this.url,this.version);
+		bundle = AssetBundleManager.getAssetBundle(this.url,5);
 		bAssetsLoaded =true;
 		currentAssetsUrl = url;	
 		if(alsoFelirat)
@@ -458,8 +458,9 @@ public class Globals  :MonoBehaviour
 		}
 		if(DownloadScreen){
 			DownloadScreen.SetActive(false);
-	 		// liga is 1 based, so league 1 is stored at index 0.
-	 		loadedgameLeague[liga-1] = 2;
+	 		// liga is 1 based, so league 1 is stored at index 0. A failed download leaves it unmarked.
+	 		if(bundle)
+	 			loadedgameLeague[liga-1] = 2;
 			
 		}
 	 

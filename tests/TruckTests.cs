@@ -48,12 +48,15 @@ public class TruckTests : SceneTest
 	}
 
 	[Fact]
-	public void TheVerticalAxisIsTheThrottleAndItsReleaseBrakesTheDrivenWheels()
+	public void TheVerticalAxisIsTheThrottleAndItsReleaseOrReversalBrakesTheDrivenWheels()
 	{
 		Run("axis Vertical 1", "frames 1");
 		Assert.Equal(-200f / 4.3f, Wheel("BackLeftWheel").motorTorque, 3);
 		Run("axis Vertical 0", "frames 1");
 		Assert.Equal(25f, Wheel("BackLeftWheel").brakeTorque);
+		Assert.Equal(25f, Wheel("BackRightWheel").brakeTorque);
+		Assert.Equal(0f, Wheel("BackLeftWheel").motorTorque);
+		Run("set BackLeftWheel rpm -100", "set BackRightWheel rpm -100", "frames 1", "axis Vertical -1", "frames 1");
 		Assert.Equal(25f, Wheel("BackRightWheel").brakeTorque);
 	}
 
