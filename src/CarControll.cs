@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Drives the truck's wheels from pedal, keyboard or tilt input. Gas and Brake only set flags that
-/// usePeadals clears every frame, so a held pedal must call them again each frame.
+/// usePedals clears every frame, so a held pedal must call them again each frame.
 /// </summary>
 public class CarControll : MonoBehaviour {
 	public GameObject ColliderHelperObject;
@@ -78,7 +78,7 @@ public class CarControll : MonoBehaviour {
 	public GameObject MassCenter;
 	public bool FrontWheelDrive;
 	
-	private Vector3 mLastAccelerationEvent = new Vector3(0.0f, 0.0f, 0.0f);
+	private Vector3 mLastAccelerationEvent = Vector3.zero;
 
 	#region JOINER LOGIC	
 	/// <summary>
@@ -87,22 +87,20 @@ public class CarControll : MonoBehaviour {
 	/// </summary>
 	public void CreateJoiner(float angle, GameObject utanfuto)
 	{
-		chJoint = (CharacterJoint)gameObject.AddComponent<CharacterJoint>();
+		chJoint = gameObject.AddComponent<CharacterJoint>();
 
-		chJoint.anchor = new Vector3(charJoinPos.x, charJoinPos.y, charJoinPos.z);
+		chJoint.anchor = charJoinPos;
 		chJoint.axis = new Vector3(0, 1, 0);
 		chJoint.swingAxis = new Vector3(1, 0, 0);
 			
-		SoftJointLimit limit;
-		limit = new SoftJointLimit();
-		limit.limit = -70.0f + angle;
+		SoftJointLimit lowLimit = new SoftJointLimit();
+		lowLimit.limit = -70.0f + angle;
 			
-		SoftJointLimit limit2;
-		limit2 = new SoftJointLimit();
-		limit2.limit = 70.0f + angle;
+		SoftJointLimit highLimit = new SoftJointLimit();
+		highLimit.limit = 70.0f + angle;
 			
-		chJoint.lowTwistLimit = limit;
-		chJoint.highTwistLimit = limit2;
+		chJoint.lowTwistLimit = lowLimit;
+		chJoint.highTwistLimit = highLimit;
 	
 		chJoint.connectedBody = utanfuto.rigidbody;
 
@@ -139,7 +137,7 @@ public class CarControll : MonoBehaviour {
 		gMain = GameObject.Find("Player").GetComponent<GameMain>();
 
 		// With a kernel width of 0.5 s the factor is (1/60)/0.5, about 0.033.
-		LowPassFilterFactor = AccelerometerUpdateInterval / (float)gMain.LowPassKernelWidthInSeconds;
+		LowPassFilterFactor = AccelerometerUpdateInterval / gMain.LowPassKernelWidthInSeconds;
 		// Seeded with the live reading so the filter does not ramp up from zero.
 		lowPassValue = Input.acceleration;
 	}
@@ -151,12 +149,12 @@ public class CarControll : MonoBehaviour {
 		
 		CameramoveUp = false;
 		rigidbody.isKinematic = false;
-		rigidbody.velocity = new Vector3(0, 0, 0);
-		rigidbody.angularVelocity = new Vector3(0, 0, 0);
+		rigidbody.velocity = Vector3.zero;
+		rigidbody.angularVelocity = Vector3.zero;
 		rigidbody.WakeUp();
 	}
 		
-	void usePeadals()
+	void usePedals()
 	{
 		bMotorfekEnabled = false;
 		
@@ -190,7 +188,7 @@ public class CarControll : MonoBehaviour {
 		{
 			// This recomputes the factor every frame while tilt steering is on, as in Start. A
 			// width of 0.2 gives (1/60)/0.2, about 0.083.
-			LowPassFilterFactor = AccelerometerUpdateInterval / (float)gMain.LowPassKernelWidthInSeconds;
+			LowPassFilterFactor = AccelerometerUpdateInterval / gMain.LowPassKernelWidthInSeconds;
 			Vector3 accel = LowPassFilterAccelerometer();
 	        
 			steerButtons = (gMain.dDeviceOrientetion * accel.x);
@@ -385,8 +383,8 @@ public class CarControll : MonoBehaviour {
 		}
 
 
-		rigidbody.velocity = new Vector3(0,0,0);
-		rigidbody.angularVelocity = new Vector3(0,0,0);
+		rigidbody.velocity = Vector3.zero;
+		rigidbody.angularVelocity = Vector3.zero;
 		
 		BackLeftWheel.motorTorque 	= 0.0f;
 		BackRightWheel.motorTorque 	= 0.0f;
@@ -426,8 +424,8 @@ public class CarControll : MonoBehaviour {
 		BackRightWheel.brakeTorque 	= 0.0f;
 
 		rigidbody.isKinematic = false;
-		rigidbody.velocity = new Vector3(0,0,0);
-		rigidbody.angularVelocity = new Vector3(0,0,0);
+		rigidbody.velocity = Vector3.zero;
+		rigidbody.angularVelocity = Vector3.zero;
 		audio.Play();
 	}
 
@@ -445,14 +443,14 @@ public class CarControll : MonoBehaviour {
 		}
 		
 		CalculateSpeed();
-		usePeadals();
+		usePedals();
 		if (rigidbody.isKinematic)return;
 		// Truncating to int treats any speed under 1 as stopped. After Restart sets bBreak, the
 		// body is zeroed once.
 		if ((int)rigidbody.velocity.magnitude == 0 && bBreak)
 		{
-			rigidbody.velocity = new Vector3(0, 0, 0);
-			rigidbody.angularVelocity = new Vector3(0, 0, 0);
+			rigidbody.velocity = Vector3.zero;
+			rigidbody.angularVelocity = Vector3.zero;
 			bBreak = false;
 
 			BackLeftWheel.motorTorque 	= 0.0f;
