@@ -76,14 +76,14 @@ public class Globals  :MonoBehaviour
 			{
 				using(BinaryReader reader = new BinaryReader(playerDataFile.OpenRead()))
 				{
-					string version = reader.ReadString();
-					if(version == VersionString)
+					string savedVersion = reader.ReadString();
+					if(savedVersion == VersionString)
 					{
 						CurrentLiga = reader.ReadInt32();
 						
 						// The saved level is read and dropped, so CurreltLevel always starts at
 						// its default after loading.
-						int temp = reader.ReadInt32();
+						reader.ReadInt32();
 						player_EnableAccelerator = reader.ReadBoolean();
 
 						SoundFxValue = reader.ReadSingle();
@@ -102,17 +102,14 @@ public class Globals  :MonoBehaviour
 						 {
 							for(int j=0; j<10; j++)
 							{
-								int s = reader.ReadInt32();
-								gameLeagueStar[i,j] =s;
+								gameLeagueStar[i,j] = reader.ReadInt32();
 							}
 						 }
 						
 						for(int i=0; i<5; i++)
 						{
-							int temp2 = reader.ReadInt32();
-							LeagueLock[i] = temp2;
-							 temp2 = reader.ReadInt32();
-							loadedgameLeague[i] = temp2;
+							LeagueLock[i] = reader.ReadInt32();
+							loadedgameLeague[i] = reader.ReadInt32();
 						}
 						
 						
@@ -129,7 +126,7 @@ public class Globals  :MonoBehaviour
 		}
 		catch(System.Exception ex)
 		{
-			Debug.LogWarning(string.Concat("Load Error:", ex.Message));
+			Debug.LogWarning("Load Error:" + ex.Message);
 		}
 	}
 	
@@ -163,8 +160,7 @@ public class Globals  :MonoBehaviour
 				 {
 					for(int j=0; j<10; j++)
 					{
-						int s = gameLeague[i,j] ;
-						writer.Write(s);
+						writer.Write(gameLeague[i,j]);
 					}
 				 }
 				
@@ -173,17 +169,14 @@ public class Globals  :MonoBehaviour
 				 {
 					for(int j=0; j<10; j++)
 					{
-						int s = gameLeagueStar[i,j] ;
-						writer.Write(s);						
+						writer.Write(gameLeagueStar[i,j]);
 					}
 				 }
 				
 				for(int i=0; i<5; i++)
 				{
-					int s = LeagueLock[i] ;
-					writer.Write(s);						
-					s = loadedgameLeague[i] ;
-					writer.Write(s);						
+					writer.Write(LeagueLock[i]);
+					writer.Write(loadedgameLeague[i]);
 
 				}
 				
@@ -194,7 +187,7 @@ public class Globals  :MonoBehaviour
 		}
 		catch(Exception ex)
 		{
-			Debug.LogWarning(string.Concat("Save Error:", ex.Message));
+			Debug.LogWarning("Save Error:" + ex.Message);
 		}
 	}
 	
@@ -203,8 +196,7 @@ public class Globals  :MonoBehaviour
 	{
 		string filePath = Application.persistentDataPath + "/pickupPractice.dat";
 		Debug.Log(filePath);
-		FileInfo fileInfo = new FileInfo(filePath);
-		return fileInfo;
+		return new FileInfo(filePath);
 	}
 	
 	void OnEnable()
@@ -471,10 +463,10 @@ public class Globals  :MonoBehaviour
 	
 	public void loadWWWAssets(int liga)
 	{
-		GameObject pan = GameObject.Find ("alsoFelirat");
-		if(pan)
+		GameObject labelObject = GameObject.Find ("alsoFelirat");
+		if(labelObject)
 		{
-			alsoFelirat = pan.GetComponent<UILabel> ();
+			alsoFelirat = labelObject.GetComponent<UILabel> ();
 		}
 		bool bNetworkConnected = false;
 	
@@ -640,9 +632,6 @@ public class Globals  :MonoBehaviour
 	/// </summary>
 	void OnApplicationPause( bool pause )
 	{	
-		String EventState = "aplication_paused" ;
-		
-		string eventName = string.Empty; 
 		if(pause)
 		{
 		}
@@ -650,8 +639,6 @@ public class Globals  :MonoBehaviour
 		{
 			if(bStart)
 			{
-				EventState = "aplication_resumed";
-				
 			    ShowPlayHavenPlacement("app_resume","cy_app_resume");
 				SendFlurryEvent("app_resume",null);
 				
@@ -733,10 +720,10 @@ public class Globals  :MonoBehaviour
 	/// </summary>
 	void UpdateFlags()
 	{
-		bool bUnlcockLiga = true;
+		bool bUnlockLiga = true;
         for(int i=0; i<5; i++)
 		{
-			if(bUnlcockLiga == true)
+			if(bUnlockLiga == true)
 			{
 				// The unlock flag is cleared on the first locked level, but only applies from the
 				// next league on.
@@ -757,7 +744,7 @@ public class Globals  :MonoBehaviour
 					}
 					else
 					{
-						bUnlcockLiga = false;
+						bUnlockLiga = false;
 					}
 					
 				}
