@@ -51,7 +51,7 @@ public class carCollisonHelper : MonoBehaviour {
 		if(theCollision.gameObject.name != "beton_centre") {
 		
 			// Sounds play at the struck object's position, not at the contact point.
-			Vector3 tempVector = new Vector3(theCollision.gameObject.transform.position.x, theCollision.gameObject.transform.position.y, theCollision.gameObject.transform.position.z);
+			Vector3 hitPosition = theCollision.gameObject.transform.position;
 			
 			if(gMain) {
 				// Every other contact adds one fault, including a solid gate hit.
@@ -64,42 +64,42 @@ public class carCollisonHelper : MonoBehaviour {
 				GameObject gb = GameObject.Find("Global");
 				if(gb) {
 					Globals gbScr = gb.GetComponent<Globals>();
-					AudioSource.PlayClipAtPoint(fem_kontenerHit, tempVector, (gbScr.SoundFxValue/100));
+					AudioSource.PlayClipAtPoint(fem_kontenerHit, hitPosition, (gbScr.SoundFxValue/100));
 				}
 			}
 			else if(theCollision.gameObject.name ==  "bolya" || theCollision.gameObject.name.Contains("walkway")) {
 				GameObject gb = GameObject.Find("Global");
 				if(gb) {
 					Globals gbScr = gb.GetComponent<Globals>();
-					AudioSource.PlayClipAtPoint(bolyaHit, tempVector, (gbScr.SoundFxValue/100));
+					AudioSource.PlayClipAtPoint(bolyaHit, hitPosition, (gbScr.SoundFxValue/100));
 				}				
 			}
 			else if(theCollision.gameObject.name.Contains("box")  || theCollision.gameObject.name.Contains("uttorlasz_long")|| theCollision.gameObject.name.Contains("carton")) {
 				GameObject gb = GameObject.Find("Global");
 				if(gb) {
 					Globals gbScr = gb.GetComponent<Globals>();
-					AudioSource.PlayClipAtPoint(woodHit, tempVector, (gbScr.SoundFxValue/100));
+					AudioSource.PlayClipAtPoint(woodHit, hitPosition, (gbScr.SoundFxValue/100));
 				}	
 			}
 			else if(theCollision.gameObject.name ==  "rusted_barrel") {
 				GameObject gb = GameObject.Find("Global");
 				if(gb) {
 					Globals gbScr = gb.GetComponent<Globals>();
-					AudioSource.PlayClipAtPoint(hordoHit, tempVector, (gbScr.SoundFxValue/100));
+					AudioSource.PlayClipAtPoint(hordoHit, hitPosition, (gbScr.SoundFxValue/100));
 				}	
 			}
-			else if(theCollision.gameObject.name ==  "_proba" || theCollision.gameObject.name ==  "locsolokocsi_blueorange" || theCollision.gameObject.name ==  "forklift"|| theCollision.gameObject.name ==  "traki" || theCollision.gameObject.name ==  "traki"){
+			else if(theCollision.gameObject.name ==  "_proba" || theCollision.gameObject.name ==  "locsolokocsi_blueorange" || theCollision.gameObject.name ==  "forklift"|| theCollision.gameObject.name ==  "traki"){
 				GameObject gb = GameObject.Find("Global");
 				if(gb) {
 					Globals gbScr = gb.GetComponent<Globals>();
-					AudioSource.PlayClipAtPoint(kocsiHit, tempVector, (gbScr.SoundFxValue/100));
+					AudioSource.PlayClipAtPoint(kocsiHit, hitPosition, (gbScr.SoundFxValue/100));
 				}					
 			}
 			else if(theCollision.gameObject.name == "iranymutato") {
 				GameObject gb = GameObject.Find("Global");
 				if(gb) {
 					Globals gbScr = gb.GetComponent<Globals>();
-					AudioSource.PlayClipAtPoint(betonutterelo, tempVector, (gbScr.SoundFxValue/100));
+					AudioSource.PlayClipAtPoint(betonutterelo, hitPosition, (gbScr.SoundFxValue/100));
 				}	
 			} 
 			
@@ -115,7 +115,7 @@ public class carCollisonHelper : MonoBehaviour {
 				GameObject gb = GameObject.Find("Global");
 				if(gb) {
 					Globals gbScr = gb.GetComponent<Globals>();
-					AudioSource.PlayClipAtPoint(epuletHit, tempVector, (gbScr.SoundFxValue/100));
+					AudioSource.PlayClipAtPoint(epuletHit, hitPosition, (gbScr.SoundFxValue/100));
 				}
 			}
 		}
