@@ -10,8 +10,8 @@ public class GuiHelper : MonoBehaviour
 	
 		Transform t = this.transform;
 		
-		float scalex = (float)Screen.width / 1920f;
-		float scaley = (float)Screen.height/1080f;
+		float scalex = Screen.width / 1920f;
+		float scaley = Screen.height/1080f;
 
 	
 		// Only the vertical ratio is used, so x and y scale equally and the aspect ratio stays
